@@ -48,6 +48,14 @@ public class StartController : MonoBehaviour
         pushButton.interactable = false;        
     }
 
+    /// <summary>
+    /// Loads the scene whose name the button passes: "shop", "about", or "main" for a new run.
+    /// </summary>
+    public void LoadScene(string sceneName)
+    {
+    	SceneManager.LoadScene(sceneName);
+    }
+
 
     System.Collections.IEnumerator StartIntroCor()
     {
