@@ -14,6 +14,10 @@ namespace UnityEngine
         public string name;
 
         public override string ToString() => name;
+
+        /// <summary>The components of type T on active objects of the scene, in scene order.</summary>
+        public static T[] FindObjectsOfType<T>() where T : class =>
+            Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>()).ToArray();
     }
 
     public class GameObject : Object
