@@ -14,11 +14,13 @@ public static class Host
     public static readonly Dictionary<string, GameObject> objects = new Dictionary<string, GameObject>();
     static readonly Dictionary<string, (GameObject target, Action press)> buttons = new Dictionary<string, (GameObject, Action)>();
 
+    /// <summary>Loads the scene at the end of one frame; the next frame runs its Start.</summary>
     public static void Start(string scene)
     {
         Scenes.Register();
         SceneManager.LoadScene(scene);
-        Frame();
+        Engine.Frame();
+        Engine.Frame();
     }
 
     internal static void Clear()
@@ -47,14 +49,6 @@ public static class Host
         button.press();
         Engine.Run(0.2f);
         return true;
-    }
-
-    /// <summary>One frame; after a scene load, one more, so that the new scene's Start has run.</summary>
-    public static void Frame()
-    {
-        var scene = SceneManager.GetActiveScene().name;
-        Engine.Frame();
-        if (SceneManager.GetActiveScene().name != scene) Engine.Frame();
     }
 
     public static string Screen()

@@ -12,7 +12,8 @@ static class Program
         PlayerPrefs.file = "playerprefs.txt";
         Host.Start("loading");
         Console.WriteLine(Host.Screen());
-        while (SceneManager.GetActiveScene().name == "loading") Host.Frame();
+        while (SceneManager.GetActiveScene().name == "loading") Engine.Frame();
+        Engine.Frame();
         Console.WriteLine(Host.Screen());
         string line;
         while ((line = Console.ReadLine()) != null)

@@ -48,7 +48,7 @@ static class Scenes
         var log = Prefab("Log", "Wood");
         Look(log, "log");
         log.AddComponent<BoxCollider2D>().size = new Vector2(0.9f, 0.3f);
-        var truck = Car("Car13", "Cars", 9, true, explosion, 1, 2.6f);
+        var truck = Car("Car13", "Cars", 9, true, explosion, 1, 1.6f);
         truck.AddComponent<Animator>().events["Car13activated"] = "Wood";
         truck.AddComponent<SpawnWood>().wood = log;
         var zone = Obj("Car13 Trigger", truck, 0, -3.5f);
