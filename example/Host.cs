@@ -64,11 +64,15 @@ public static class Host
             screen.AppendLine(canvas.gameObject.name + ": " + string.Join(" | ", shown));
         }
         var road = UnityEngine.Object.FindObjectsOfType<Renderer>().Select(r => "" + r.material.mainTexture).ToList();
-        var world = (road.Any() ? new[] { "road " + string.Join("/", road) } : new string[0]).Concat(UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(s => Math.Abs(s.transform.position.y) <= 10)
-                .Select(s => s.gameObject.name + " " + s.transform.position + " [" + s.sprite + "]"));
+        var sprites = UnityEngine.Object.FindObjectsOfType<SpriteRenderer>().Where(s => Math.Abs(s.transform.position.y) <= 10)
+            .Select(s => s.gameObject.name + " " + s.transform.position + Tilt(s.transform.parent ?? s.transform) + " [" + s.sprite + "]");
+        var world = (road.Any() ? new[] { "road " + string.Join("/", road) } : new string[0]).Concat(sprites);
         if (world.Any()) screen.AppendLine("world: " + string.Join(" | ", world));
         return screen.ToString();
     }
+
+    static string Tilt(Transform t) =>
+        Math.Abs(t.rotation.eulerAngles.z) < 0.5f ? "" : " tilted " + t.rotation.eulerAngles.z.ToString("0");
 
     static Transform CanvasOf(Transform t)
     {

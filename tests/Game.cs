@@ -10,6 +10,12 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
+/// <summary>A test fails too where a script logged an error: the engine logs a script's exception and goes on.</summary>
+public abstract class GameTest : System.IDisposable
+{
+    public void Dispose() => Assert.DoesNotContain(Debug.lines, l => l.StartsWith("ERROR"));
+}
+
 static class Game
 {
     public static void Start(string scene = "main", params (string key, int value)[] prefs)

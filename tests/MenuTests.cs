@@ -7,7 +7,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 using static Game;
 
-public class MenuTests
+public class MenuTests : GameTest
 {
     [Fact]
     public void SplashSetsSixtyFramesNoAntiAliasingAndLoadsMain()

@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 using Xunit;
 using static Game;
 
-public class RoadTests
+public class RoadTests : GameTest
 {
     static bool Unlocked(string achievement) =>
         PlayGamesPlatform.Instance.achievements.Contains("YOUR_ACHIEVEMENT_" + achievement + "_ID");
@@ -186,6 +186,7 @@ public class RoadTests
         int score = Score;
         var car = Hit("Car B1");
         Assert.False(car.activeSelf);
+        Assert.Single(Active<ParticleSystem>("Explosion"));
         Assert.Equal(1, PlayerController.globalSpeed);
         Assert.Single(Active<FlotingsMover>("+10 points"));
         Wait(1);

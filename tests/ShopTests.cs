@@ -4,12 +4,13 @@ using UnityEngine;
 using Xunit;
 using static Game;
 
-public class ShopTests
+public class ShopTests : GameTest
 {
     [Fact]
     public void BuyTakeRewardAndGoBackWithTheNewCar()
     {
-        Start("shop", ("Money", 6000));
+        Start("shop", ("Money", 6000), ("Volume", 1));
+        Assert.Equal(0, C<AudioSource>("UI Sound").volume);
         Assert.True(O("Car 0").activeSelf);
         Assert.False(O("Take 0").activeSelf);
         Press("buy-2");
