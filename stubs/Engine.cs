@@ -54,7 +54,6 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time => (float)Engine.Now;
         public static float deltaTime => Engine.DeltaTime;
         public static float fixedDeltaTime => 0.02f;
     }

@@ -49,7 +49,7 @@ namespace GooglePlayGames.BasicApi
 {
     public class LocalUser : ILocalUser
     {
-        public bool authenticated;
+        internal bool authenticated;
 
         public string userName => "Player";
         public string id => "local-player";

@@ -306,7 +306,8 @@ public class RoadTests : GameTest
             PlayGamesPlatform.Instance.achievements.Clear();
             float waited = 0;
             for (; !heli.activeSelf; waited += 0.1f) Wait(0.1f);
-            Assert.InRange(waited, rockets == 2 ? 50 : 58, 80);
+            // The first wait counts from the end of Drive, 5.2 s after the helicopter was activated.
+            Assert.InRange(waited, rockets == 2 ? 54.5f : 59.5f, rockets == 2 ? 74.5f : 79.5f);
             Wait(4.1f);
             Assert.True(Unlocked("TWO"));
             Wait(2 * (rockets - 1));
