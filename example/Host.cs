@@ -39,7 +39,7 @@ public static class Host
     {
         string refused = !buttons.TryGetValue(command, out var button) ? "there is no button '" + command + "' here"
             : !button.target.activeInHierarchy ? "'" + command + "' is hidden"
-            : button.target.GetComponent<Button>()?.interactable == false ? "'" + command + "' is not interactable"
+            : Locked(button.target) ? "'" + command + "' is not interactable"
             : null;
         if (refused != null)
         {
@@ -60,7 +60,7 @@ public static class Host
                 .Select(c => c is Text t ? c.gameObject.name + " \"" + t.text + "\"" : c is Image i ? c.gameObject.name + " [" + i.sprite + "]" : null)
                 .Where(s => s != null)
                 .Concat(buttons.Where(b => b.Value.target.activeInHierarchy && CanvasOf(b.Value.target.transform) == canvas.transform)
-                    .Select(b => "<" + b.Key + (b.Value.target.GetComponent<Button>()?.interactable == false ? " (locked)>" : ">")));
+                    .Select(b => "<" + b.Key + (Locked(b.Value.target) ? " (locked)>" : ">")));
             screen.AppendLine(canvas.gameObject.name + ": " + string.Join(" | ", shown));
         }
         var road = UnityEngine.Object.FindObjectsOfType<Renderer>().Select(r => "" + r.material.mainTexture).ToList();
@@ -70,6 +70,8 @@ public static class Host
         if (world.Any()) screen.AppendLine("world: " + string.Join(" | ", world));
         return screen.ToString();
     }
+
+    static bool Locked(GameObject target) => target.GetComponent<Button>()?.interactable == false;
 
     static string Tilt(Transform t) =>
         Math.Abs(t.rotation.eulerAngles.z) < 0.5f ? "" : " tilted " + t.rotation.eulerAngles.z.ToString("0");

@@ -208,11 +208,17 @@ namespace UnityEngine
             if (message != null) Call(message);
         }
 
+        MethodInfo Method(string name)
+        {
+            var key = (GetType(), name);
+            if (!methods.TryGetValue(key, out var m))
+                methods[key] = m = GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            return m;
+        }
+
         internal bool Call(string method, object value = null)
         {
-            var key = (GetType(), method);
-            if (!methods.TryGetValue(key, out var m))
-                methods[key] = m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            var m = Method(method);
             if (m == null) return false;
             try
             {
@@ -226,7 +232,7 @@ namespace UnityEngine
         }
 
         public void StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, null));
+            StartCoroutine((IEnumerator)Method(methodName).Invoke(this, null));
 
         public void StartCoroutine(IEnumerator routine)
         {
