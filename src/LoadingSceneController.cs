@@ -20,10 +20,11 @@ public class LoadingSceneController : MonoBehaviour {
     {
         // Loading starts at once. The splash stays at least 3 s even if the scene is ready sooner.
         AsyncOperation ao = SceneManager.LoadSceneAsync("main");
+        ao.allowSceneActivation = false;
         yield return new WaitForSeconds(3);
         while (!ao.isDone)
         {
-            if(ao.progress == 1)
+            if(ao.progress >= 0.9f)
             {
                 ao.allowSceneActivation = true; 
             }

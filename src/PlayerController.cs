@@ -435,8 +435,7 @@ public class PlayerController : MonoBehaviour
             else if (col.gameObject.tag == "Police" && globalPowerUpOne == true)
             {
                 _scoreScript.PlusTen();
-                // The upper bound excludes itself, so this offset is always 0.
-                int plusSum = Random.Range(0, 1);
+                int plusSum = Random.Range(0, 2);
                 Lean.LeanPool.Spawn(scoreFloating, new Vector3(_pos.x, _pos.y + plusSum, -8f),
                                 Quaternion.Euler(0, 0, 0));
 

@@ -400,10 +400,9 @@ public class ShopController : MonoBehaviour
   {
     for( float timer = 0; timer < duration; timer += Time.deltaTime )
     {
-      // Lerp clamps t to 0..1, and t here is in seconds, so the count reaches the target after 1
-      // s. Going from 1000 to 3000, it shows 2000 at 0.5 s. The loop keeps writing that final
-      // value until duration ends. The int cast drops fractions.
-      float progress = timer;
+      // The count reaches the new value over duration. Going from 1000 to 3000 in 2 s, it shows
+      // 2000 at 1 s. The int cast drops fractions.
+      float progress = timer / duration;
       float temp = (int)Mathf.Lerp(cashedMoney, money, progress);
 
       // The text is set after the yield, so it shows the value computed one frame earlier.

@@ -10,7 +10,7 @@ using static Game;
 public class MenuTests : GameTest
 {
     [Fact]
-    public void SplashSetsSixtyFramesNoAntiAliasingAndLoadsMain()
+    public void SplashSetsSixtyFramesNoAntiAliasingAndLoadsMainAfterThreeSeconds()
     {
         Application.targetFrameRate = -1;
         QualitySettings.antiAliasing = 2;
@@ -18,7 +18,9 @@ public class MenuTests : GameTest
         Assert.Equal("loading", SceneName);
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Equal(0, QualitySettings.antiAliasing);
-        Wait(0.1f);
+        Wait(2.9f);
+        Assert.Equal("loading", SceneName);
+        Wait(0.2f);
         Assert.Equal("main", SceneName);
     }
 

@@ -18,9 +18,9 @@ public class ShopTests : GameTest
         Assert.Equal(1, PlayerPrefs.GetInt("Car 2"));
         Assert.True(O("Take 2").activeSelf);
         Assert.False(O("Buy 2").activeSelf);
-        Wait(0.3f);
+        Wait(0.8f);
         Assert.InRange(int.Parse(Text("Money")), 3000, 4000);
-        Wait(1);
+        Wait(1.1f);
         Assert.Equal("1000", Text("Money"));
         Press("take-2");
         Assert.Equal(2, PlayerPrefs.GetInt("Car Type"));
