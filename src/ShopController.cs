@@ -401,7 +401,7 @@ public class ShopController : MonoBehaviour
     for( float timer = 0; timer < duration; timer += Time.deltaTime )
     {
       // The count reaches the new value over duration. Going from 1000 to 3000 in 2 s, it shows
-      // 2000 at 1 s. The int cast drops fractions.
+      // 2000 at 1 s. The int cast drops fractions, so the label ends on the new value below.
       float progress = timer / duration;
       float temp = (int)Mathf.Lerp(cashedMoney, money, progress);
 
@@ -409,6 +409,7 @@ public class ShopController : MonoBehaviour
       yield return null;
       moneyText.text = "" + temp;
     }
+    moneyText.text = "" + money;
   }
 
 }

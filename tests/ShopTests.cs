@@ -59,6 +59,8 @@ public class ShopTests : GameTest
         Assert.True(O("Car 3").activeSelf);
         Press("reset");
         Assert.Equal(55000, Money);
+        Wait(2.1f);
+        Assert.Equal("55000", Text("Money"));
         Assert.Equal(0, PlayerPrefs.GetInt("Car Type"));
         Assert.All(Enumerable.Range(0, 9), i => Assert.Equal(0, PlayerPrefs.GetInt("Car " + i)));
         Assert.True(O("Buy 3").activeSelf);
