@@ -56,6 +56,7 @@ public class AiCarController : MonoBehaviour {
         velocity = new Vector2(0, -1 * speed);
 
         crashOnce = false;
+        oneCor = false;
     }
 
     private void Update()

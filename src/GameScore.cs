@@ -50,13 +50,16 @@ public class GameScore : MonoBehaviour {
         }
         else
         {
-            // After StopScore, each tick rewrites the crash texts and saved scores. A doubled
-            // runMoney therefore shows up on the next tick.
+            // After StopScore, each tick rewrites the crash texts and saved scores. Once the reward
+            // is paid, CountMoneyUi counts the run money up, so the tick leaves it alone.
             scoreText.text = score.ToString();            
             crashscoreText.text = score.ToString();
 
-            runMoneyCash = MoneyController.runMoney;      
-            runmoneyText.text = MoneyController.runMoney.ToString();
+            if (rewardButton.activeSelf)
+            {
+                runMoneyCash = MoneyController.runMoney;      
+                runmoneyText.text = MoneyController.runMoney.ToString();
+            }
 
             PlayerPrefs.SetInt("Last Score", score);
 
@@ -72,6 +75,8 @@ public class GameScore : MonoBehaviour {
     public void StopScore()                              
     {
         canScore = false;
+        // The reward pays this even when pressed before the next tick.
+        runMoneyCash = MoneyController.runMoney;
 
         // The thresholds are 100, 500 and 1000 points.
         if (score > 99)
@@ -131,5 +136,6 @@ public class GameScore : MonoBehaviour {
 
             timer += Time.deltaTime;
         }
+        runmoneyText.text = target.ToString();
     }
 }

@@ -26,6 +26,12 @@ public class MoneySpawner : MonoBehaviour {
         canSpawn = true; 
     }
 
+    // Disabling the object stops a running cycle, which would leave spawnOnce true forever.
+    private void OnEnable()
+    {
+        spawnOnce = false;
+    }
+
     private void Update()
     {
         // Only globalSpeed 1 turns spawning back on. A cycle already running still finishes.

@@ -27,10 +27,9 @@ public class PlayServicesController : MonoBehaviour
 						"\nUser ID: " + Social.localUser.id +
 						"\nIsUnderage: " + Social.localUser.underage;
 				Debug.Log(userInfo);
-				// The score must be reported before the leaderboard UI opens, or the board may not
-				// yet show this player's entry.
+				// The leaderboard UI opens once the report has answered, so the board shows this
+				// player's entry.
 				ReportScore(score, "YOUR_LEADERBOARD_ID");
-				Social.ShowLeaderboardUI();
 			}
 			else
 			{
@@ -72,6 +71,7 @@ public class PlayServicesController : MonoBehaviour
 		Social.ReportScore(score, leaderboardID, success =>
 		{
 			Debug.Log(success ? "Reported score successfully" : "Failed to report score");
+			Social.ShowLeaderboardUI();
 		});
 	}
 

@@ -367,7 +367,9 @@ public class PlayerController : MonoBehaviour
 
             Lean.LeanPool.Despawn(col.gameObject, 0);
 
-            StartCoroutine(PowerUpOne());
+            // A new pickup restarts the timer, so an earlier shield cannot switch this one off.
+            StopCoroutine("PowerUpOne");
+            StartCoroutine("PowerUpOne");
         }
 
         if (col.gameObject.tag == "PowerUp2") // столкновение с бонусом 2
@@ -378,7 +380,8 @@ public class PlayerController : MonoBehaviour
 
             Lean.LeanPool.Despawn(col.gameObject, 0);
 
-            StartCoroutine(NitroSpeed());
+            StopCoroutine("NitroSpeed");
+            StartCoroutine("NitroSpeed");
         }
 
         if (col.gameObject.tag == "PowerUp3") // столкновение с бонусом 3
@@ -389,7 +392,9 @@ public class PlayerController : MonoBehaviour
 
             Lean.LeanPool.Despawn(col.gameObject, 0);
 
-            StartCoroutine(Magnette());
+            // After a crash the new magnet does nothing, so the one already on runs out.
+            if (canGo == true) StopCoroutine("Magnette");
+            StartCoroutine("Magnette");
         }
 
         // Wood ends the run even while the shield is up, and is checked outside the crashOnce

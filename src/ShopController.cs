@@ -231,9 +231,9 @@ public class ShopController : MonoBehaviour
 			premiumButtons[2].SetActive(false);
 		}
     
-		// Car 0 has no price, so while unowned it still shows take rather than buy. If money is
-		// negative, neither branch runs.
-		if(car0==0 && money>=0){
+		// Car 0 has no price, so while unowned and not selected it still shows take rather than
+		// buy. If money is negative, neither branch runs.
+		if(car0==0 && money>=0 && carType!=0){
 			takeButtons[0].SetActive(true);
 			buyButtons[0].SetActive(false);
 		}

@@ -22,6 +22,12 @@ public class SpawnerA : MonoBehaviour
 	canSpawn = true;
     }
 
+    // Disabling the object stops a running wave, which would leave spawnOnce true forever.
+    void OnEnable()
+    {
+        spawnOnce = false;
+    }
+
     void Update()
     {
 	// A globalSpeed of 0 stops new waves and 1 resumes them. Other values leave canSpawn as it is.

@@ -169,7 +169,7 @@ namespace UnityEngine
 
     public class MonoBehaviour : Component
     {
-        class Routine { public IEnumerator body; public double wake; public int frame; }
+        class Routine { public IEnumerator body; public string name; public double wake; public int frame; }
         class Repeat { public string method; public double next; public float rate; }
 
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
@@ -232,19 +232,24 @@ namespace UnityEngine
         }
 
         public void StartCoroutine(string methodName) =>
-            StartCoroutine((IEnumerator)Method(methodName).Invoke(this, null));
+            Begin((IEnumerator)Method(methodName).Invoke(this, null), methodName);
 
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
+
+        void Begin(IEnumerator routine, string name)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the game object '" + gameObject.name + "' is inactive!");
                 return;
             }
-            var r = new Routine { body = routine };
+            var r = new Routine { body = routine, name = name };
             routines.Add(r);
             Advance(r);
         }
+
+        /// <summary>Stops the first coroutine started by this name, as Unity does; one started from an IEnumerator has none.</summary>
+        public void StopCoroutine(string methodName) => routines.Remove(routines.Find(r => r.name == methodName));
 
         public void StopAllCoroutines() => routines.Clear();
 

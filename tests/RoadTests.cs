@@ -69,6 +69,11 @@ public class RoadTests : GameTest
     {
         Drive();
         Quiet();
+        // A spawner turned off in the middle of a wave spawns again once it is turned back on.
+        O("SpawnerA").SetActive(true);
+        Wait(2.1f);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AiCarController>(), c => c.gameObject.name.StartsWith("Car A"));
+        Quiet();
         var up = Hit("Car A1", 2.4f, 15);
         var down = Hit("Car B1", -2.4f, 0);
         float y = down.transform.position.y;
@@ -103,6 +108,9 @@ public class RoadTests : GameTest
         Assert.Equal(y + 4, floating.transform.position.y, 0.2f);
         Wait(6);
         Assert.False(floating.gameObject.activeSelf);
+        O("Spawner").SetActive(true);
+        Wait(2.1f);
+        Assert.NotEmpty(Active<MoneyMagnettedController>("Coin"));
     }
 
     [Fact]
@@ -194,6 +202,15 @@ public class RoadTests : GameTest
         Wait(11);
         Assert.False(PlayerController.globalPowerUpOne);
         Assert.False(O("Shield").activeSelf);
+        // A second shield picked up while one is on lasts its own twelve seconds.
+        Quiet();
+        Hit("PowerUp1");
+        Wait(6);
+        Hit("PowerUp1");
+        Wait(7);
+        Assert.True(PlayerController.globalPowerUpOne);
+        Wait(5.1f);
+        Assert.False(PlayerController.globalPowerUpOne);
     }
 
     [Fact]
@@ -233,6 +250,14 @@ public class RoadTests : GameTest
         Assert.Equal(0, flame.emission.rate);
         Assert.Equal(6, C<PlayerController>("Player").steeringSpeed);
         Assert.Equal(12, C<BackgroundController>("Background").speed);
+        // A second nitro picked up during the first boosts for its own eight seconds.
+        Quiet();
+        Hit("PowerUp2");
+        Wait(5);
+        Hit("PowerUp2");
+        Wait(4);
+        Assert.Equal(2, PlayerController.globalSpeed);
+        Assert.Equal(32, flame.emission.rate);
     }
 
     [Fact]
@@ -264,6 +289,11 @@ public class RoadTests : GameTest
         Hit("Coin", 2.4f, 4);
         Wait(1);
         Assert.Equal(money + 10, Money);
+        Hit("PowerUp3");
+        Wait(6);
+        Hit("PowerUp3");
+        Wait(7);
+        Assert.True(O("Magnet").activeSelf);
     }
 
     [Fact]
@@ -326,8 +356,10 @@ public class RoadTests : GameTest
         Quiet();
         Hit("Coin");
         int run = MoneyController.runMoney;
+        // The reward pays the run's money even when pressed before the first score tick after the crash.
+        for (int score = Score; Score == score;) Wait(1 / 60f);
         Hit("Car B1");
-        Wait(1.2f);
+        Wait(0.8f);
         Press("reward");
         Assert.Equal(2 * run, Money);
         Assert.Equal(2 * run, MoneyController.runMoney);
