@@ -5,7 +5,7 @@ public class SoundController : MonoBehaviour
 {
   	AudioSource _audioM;
 	AudioSource _audioS;
-	GameObject _auidioObjectM,_auidioObjectS;
+	GameObject _audioObjectM,_audioObjectS;
 	public GameObject onBut,offBut;
 	int volPref;
 	/// <summary>
@@ -14,10 +14,10 @@ public class SoundController : MonoBehaviour
 	void Start(){
 		// The sources are found by exact object name, so renaming them in the scene breaks this
 		// lookup.
-		_auidioObjectM = GameObject.Find("Audio Music Src");
-		_audioM = _auidioObjectM.GetComponent<AudioSource>();
-		_auidioObjectS = GameObject.Find("Audio Sound Src");
-		_audioS = _auidioObjectS.GetComponent<AudioSource>();
+		_audioObjectM = GameObject.Find("Audio Music Src");
+		_audioM = _audioObjectM.GetComponent<AudioSource>();
+		_audioObjectS = GameObject.Find("Audio Sound Src");
+		_audioS = _audioObjectS.GetComponent<AudioSource>();
   		volPref = PlayerPrefs.GetInt ("Volume");
 		if(volPref == 0){
 			_audioM.volume = 0.7f;
@@ -36,10 +36,10 @@ public class SoundController : MonoBehaviour
 
 
 	public void SoundOff(){                 
-		_auidioObjectM = GameObject.Find("Audio Music Src");
-		_audioM = _auidioObjectM.GetComponent<AudioSource>();
-		_auidioObjectS = GameObject.Find("Audio Sound Src");
-		_audioS = _auidioObjectS.GetComponent<AudioSource>();
+		_audioObjectM = GameObject.Find("Audio Music Src");
+		_audioM = _audioObjectM.GetComponent<AudioSource>();
+		_audioObjectS = GameObject.Find("Audio Sound Src");
+		_audioS = _audioObjectS.GetComponent<AudioSource>();
       		// The stored 1 is what ShopSounds and later Start calls read as muted.
       		PlayerPrefs.SetInt ("Volume", 1);
 		_audioM.volume = 0.0f;
@@ -49,10 +49,10 @@ public class SoundController : MonoBehaviour
 	}
 
 	public void SoundOn(){                 
-		_auidioObjectM = GameObject.Find("Audio Music Src");
-		_audioM = _auidioObjectM.GetComponent<AudioSource>();
-		_auidioObjectS = GameObject.Find("Audio Sound Src");
-		_audioS = _auidioObjectS.GetComponent<AudioSource>();
+		_audioObjectM = GameObject.Find("Audio Music Src");
+		_audioM = _audioObjectM.GetComponent<AudioSource>();
+		_audioObjectS = GameObject.Find("Audio Sound Src");
+		_audioS = _audioObjectS.GetComponent<AudioSource>();
       		_audioM.volume = 0.7f;
       		_audioS.volume = 0.7f;
       		onBut.SetActive(true);
